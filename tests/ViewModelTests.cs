@@ -95,6 +95,11 @@ namespace PostInstallationWizard.Ui.Tests
 			Assert.False(protection.AntispamProtectionEnabled);
 			Assert.Throws<InvalidOperationException>(() => protection.AntispamProtectionEnabled = true);
 
+			var transportOnly = CreateProtection(Features.AntivirusTransport);
+			transportOnly.TransportAntivirusGeneralSettings = transport;
+			transportOnly.AntivirusProtectionEnabled = false;
+			Assert.False(transport.ProtectionEnabled);
+
 			var dlpOnly = CreateProtection(Features.Dlp);
 			Assert.Throws<InvalidOperationException>(() => dlpOnly.AntivirusProtectionEnabled = true);
 		}

@@ -118,12 +118,11 @@ namespace PostInstallationWizard.Ui.ViewModel
 				// Throws when neither antivirus component is installed, so bindings must hide or
 				// disable the control in that case.
 				Guard.CheckTrue(AntivirusFeatureInstalled, () => new InvalidOperationException("Antivirus feature not exists"));
-				// Writes both settings objects even if only one component is installed, so both
+				// Writes the transport settings even if that component is not installed, so they
 				// must have been assigned before this setter runs.
-				VsapiSettings.Enabled = value;
 				TransportAntivirusGeneralSettings.ProtectionEnabled = value;
-				// Repeats the VSAPI write only when that component is installed; the unconditional
-				// write above already covers it.
+				// Writes the VSAPI settings only when that component is installed, as they may be
+				// absent otherwise.
 				SetInRegistryAntivirusProtectionEnabled(value);
 				InvokePropertyChanged(() => AntivirusProtectionEnabled);
 			}
