@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Enterprise.Common;
 using Enterprise.Configuration;
 using Enterprise.Configuration.Subsets.Subsets;
+using Enterprise.Configuration.Subsets.Updates;
 using Enterprise.Installation;
 using Enterprise.Installation.PostInstallationWizard.ViewModel;
 using Configuration.SecurityForExchange.Antivirus;
@@ -64,7 +65,7 @@ namespace PostInstallationWizard.Ui.ViewModel
 			AntispamSettings.PeriodicalSchedule.TimesPerPeriod = DefaultAntispamUpdateSchedule.PeriodicalSchedule.TimesPerPeriod;
 			// Checked means periodic updates with the default frequency; unchecked falls back to
 			// the fixed schedule, mirroring the antivirus side handled in the base class.
-			AntispamSettings.ScheduleType = IsChecked ? Enterprise.Configuration.Subsets.Updates.FrequentScheduleType.Period : Enterprise.Configuration.Subsets.Updates.FrequentScheduleType.Schedule;
+			AntispamSettings.ScheduleType = IsChecked ? FrequentScheduleType.Period : FrequentScheduleType.Schedule;
 		}
 	}
 }
